@@ -1,0 +1,9 @@
+using System;
+
+namespace General.GameData
+{
+    [Serializable]
+    public class MatchTypeInfo
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace General.Interface
+{
+    public interface ITimer
+    {
+        void Tick(float time);
+    }
+}

@@ -1,0 +1,80 @@
+// Stand-in for Kinematic Character Controller and its networked port: the example camera, the character's motor state,
+// and the physics mover that moves its Rigidbody to the goal its controller gives.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace KinematicCharacterController.Examples
+{
+    public class ExampleCharacterCamera : MonoBehaviour
+    {
+        [SerializeField] private float _distance = 6f;
+        [SerializeField] private float _rotationSpeed = 1f;
+        [SerializeField] private float _zoomSpeed = 5f;
+        private float _yaw;
+        private float _pitch;
+
+        public List<Collider> IgnoredColliders = new List<Collider>();
+
+        public Transform FollowTransform { get; private set; }
+
+        public void SetFollowTransform(Transform transform) => FollowTransform = transform;
+
+        public void UpdateWithInput(float deltaTime, float zoomInput, Vector3 rotationInput)
+        {
+            if (FollowTransform == null) return;
+            _yaw += rotationInput.x * _rotationSpeed;
+            _pitch = Math.Clamp(_pitch - rotationInput.y * _rotationSpeed, -89f, 89f);
+            _distance = Math.Max(0f, _distance + zoomInput * _zoomSpeed);
+            transform.rotation = Quaternion.Euler(_pitch, _yaw, 0);
+            transform.position = FollowTransform.position - transform.rotation * Vector3.forward * _distance;
+        }
+    }
+}
+
+namespace KinematicCharacterControllerNetworked
+{
+    public struct CharacterGroundingReport
+    {
+        public bool IsStableOnGround;
+    }
+
+    public class KinematicCharacterMotor
+    {
+        public Vector3 Velocity;
+        public CharacterGroundingReport GroundingStatus;
+    }
+
+    public class ExampleCharacterControllerNetworked : MonoBehaviour
+    {
+        public KinematicCharacterMotor Motor = new KinematicCharacterMotor();
+        public float MaxStableMoveSpeed = 10f;
+
+        public event Action JumpEvent;
+
+        public void Jump() => JumpEvent?.Invoke();
+    }
+
+    public interface IMoverController
+    {
+        void UpdateMovement(out Vector3 goalPosition, out Quaternion goalRotation, float deltaTime);
+    }
+
+    [RequireComponent(typeof(Rigidbody))]
+    public class PhysicsMoverNetworked : MonoBehaviour
+    {
+        public IMoverController MoverController;
+
+        public Rigidbody Rigidbody { get; private set; }
+
+        private void Awake() => Rigidbody = GetComponent<Rigidbody>();
+
+        private void Update()
+        {
+            if (MoverController == null) return;
+            MoverController.UpdateMovement(out Vector3 position, out Quaternion rotation, Time.deltaTime);
+            Rigidbody.position = position;
+            Rigidbody.rotation = rotation;
+        }
+    }
+}
