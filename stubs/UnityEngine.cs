@@ -172,17 +172,8 @@ namespace UnityEngine
         public void SetParent(Transform parent) => parent.Children.Add(this);
     }
 
-    public struct Vector3
+    public record struct Vector3(float x, float y, float z)
     {
-        public float x, y, z;
-
-        public Vector3(float x, float y, float z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
-
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 forward => new Vector3(0, 0, 1);
@@ -194,18 +185,8 @@ namespace UnityEngine
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
     }
 
-    public struct Quaternion
+    public record struct Quaternion(float x, float y, float z, float w)
     {
-        public float x, y, z, w;
-
-        public Quaternion(float x, float y, float z, float w)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = w;
-        }
-
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
         // Unity's order: z, then x, then y.
@@ -249,18 +230,7 @@ namespace UnityEngine
         }
     }
 
-    public struct Color
-    {
-        public float r, g, b, a;
-
-        public Color(float r, float g, float b, float a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
-    }
+    public record struct Color(float r, float g, float b, float a);
 
     public static class Mathf
     {
@@ -352,10 +322,7 @@ namespace UnityEngine
 
     public class TextAreaAttribute : Attribute { }
 
-    public class HeaderAttribute : Attribute
-    {
-        public HeaderAttribute(string header) { }
-    }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
     public class CreateAssetMenuAttribute : Attribute
     {
@@ -363,10 +330,9 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute
+    public class RequireComponent(Type type) : Attribute
     {
-        public readonly Type Type;
-        public RequireComponent(Type type) => Type = type;
+        public readonly Type Type = type;
     }
 }
 
