@@ -1,5 +1,4 @@
-// Stand-in for Unity Addressables: the host fills Catalog, which maps each key to its asset (a prefab GameObject) or to a scene's name;
-// every operation completes on the next Engine.Frame.
+// Stand-in for Unity Addressables: the host's Catalog maps a key to its prefab or scene name; operations complete on the next Engine.Frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine.AddressableAssets.ResourceLocators;

@@ -1,5 +1,4 @@
-// Stand-in for FishNet networking, in host mode: server and client are this one process, so an RPC is a plain call
-// and a synced variable is a plain value.
+// Stand-in for FishNet networking in host mode: server and client are one process, so an RPC is a plain call.
 using System;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
-// Stand-in for Kinematic Character Controller and its networked port: the example camera, the character's motor state,
-// and the physics mover that moves its Rigidbody to the goal its controller gives.
+// Stand-in for Kinematic Character Controller and its networked port: camera, character and physics mover.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,26 +7,25 @@ namespace KinematicCharacterController.Examples
 {
     public class ExampleCharacterCamera : MonoBehaviour
     {
-        [SerializeField] private float _distance = 6f;
-        [SerializeField] private float _rotationSpeed = 1f;
-        [SerializeField] private float _zoomSpeed = 5f;
+        private const float ZoomSpeed = 5f;
+        private float _distance = 6f;
         private float _yaw;
         private float _pitch;
 
         public List<Collider> IgnoredColliders = new List<Collider>();
 
-        public Transform FollowTransform { get; private set; }
+        private Transform _followTransform;
 
-        public void SetFollowTransform(Transform transform) => FollowTransform = transform;
+        public void SetFollowTransform(Transform transform) => _followTransform = transform;
 
         public void UpdateWithInput(float deltaTime, float zoomInput, Vector3 rotationInput)
         {
-            if (FollowTransform == null) return;
-            _yaw += rotationInput.x * _rotationSpeed;
-            _pitch = Math.Clamp(_pitch - rotationInput.y * _rotationSpeed, -89f, 89f);
-            _distance = Math.Max(0f, _distance + zoomInput * _zoomSpeed);
+            if (_followTransform == null) return;
+            _yaw += rotationInput.x;
+            _pitch = Math.Clamp(_pitch - rotationInput.y, -89f, 89f);
+            _distance = Math.Max(0f, _distance + zoomInput * ZoomSpeed);
             transform.rotation = Quaternion.Euler(_pitch, _yaw, 0);
-            transform.position = FollowTransform.position - transform.rotation * Vector3.forward * _distance;
+            transform.position = _followTransform.position - transform.rotation * Vector3.forward * _distance;
         }
     }
 }

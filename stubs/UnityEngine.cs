@@ -1,9 +1,10 @@
-// Stand-in for the Unity engine (UnityEngine, UnityEngine.UI, UnityEngine.SceneManagement): only the members the game's scripts call,
-// plus the host hooks of Engine that play the part of Unity's player loop and scene loader. Nothing is rendered or simulated.
+// Stand-in for the Unity engine (with UI and SceneManagement): the members the scripts call, and Engine, the host's hooks
+// that play Unity's player loop and scene loader. Nothing is rendered or simulated.
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using N = System.Numerics;
 
 namespace UnityEngine
 {
@@ -11,6 +12,7 @@ namespace UnityEngine
     {
         internal static readonly List<MonoBehaviour> Behaviours = new List<MonoBehaviour>();
         internal static readonly List<Func<bool>> Pending = new List<Func<bool>>();
+        private const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         public static void Frame(float deltaTime)
         {
@@ -40,15 +42,14 @@ namespace UnityEngine
             info.SetValue(target, value);
         }
 
-        private static FieldInfo Field(Type type, string name) =>
-            type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) ?? Field(type.BaseType, name);
+        private static FieldInfo Field(Type type, string name) => type.GetField(name, Members) ?? Field(type.BaseType, name);
 
         internal static void Message(Component target, string method, object value = null)
         {
             if (target == null) return;
             for (Type type = target.GetType(); type != null; type = type.BaseType)
             {
-                MethodInfo info = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                MethodInfo info = type.GetMethod(method, Members | BindingFlags.DeclaredOnly);
                 if (info == null) continue;
                 info.Invoke(target, BindingFlags.DoNotWrapExceptions, null, info.GetParameters().Length == 0 ? null : new[] { value }, null);
                 return;
@@ -56,6 +57,7 @@ namespace UnityEngine
         }
     }
 
+#pragma warning disable CS0660, CS0661 // Equality stays by reference, as Unity's.
     public class Object
     {
         private bool _destroyed;
@@ -89,8 +91,6 @@ namespace UnityEngine
         private static bool IsNull(Object obj) => ReferenceEquals(obj, null) || obj._destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public override bool Equals(object other) => base.Equals(other);
-        public override int GetHashCode() => base.GetHashCode();
     }
 
     public class GameObject : Object
@@ -99,7 +99,7 @@ namespace UnityEngine
 
         public int layer;
 
-        public GameObject(string name = "GameObject")
+        public GameObject(string name)
         {
             this.name = name;
             transform = Attach(new Transform());
@@ -149,9 +149,7 @@ namespace UnityEngine
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
     }
 
-    public class Behaviour : Component { }
-
-    public class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Component
     {
         internal bool Started;
     }
@@ -174,60 +172,42 @@ namespace UnityEngine
 
     public record struct Vector3(float x, float y, float z)
     {
-        public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
         public static Vector3 forward => new Vector3(0, 0, 1);
-        public float magnitude => MathF.Sqrt(x * x + y * y + z * z);
+        public float magnitude => Numerics.Length();
 
-        public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-        public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-        public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
+        public static Vector3 operator +(Vector3 a, Vector3 b) => From(a.Numerics + b.Numerics);
+        public static Vector3 operator -(Vector3 a, Vector3 b) => From(a.Numerics - b.Numerics);
+        public static Vector3 operator *(Vector3 a, float d) => From(a.Numerics * d);
+
         public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
+
+        internal N.Vector3 Numerics => new N.Vector3(x, y, z);
+        internal static Vector3 From(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
     }
 
     public record struct Quaternion(float x, float y, float z, float w)
     {
         public static Quaternion identity => new Quaternion(0, 0, 0, 1);
 
-        // Unity's order: z, then x, then y.
-        public static Quaternion Euler(float x, float y, float z) => Axis(0, 1, 0, y) * Axis(1, 0, 0, x) * Axis(0, 0, 1, z);
+        // Both turn about z, then x, then y.
+        public static Quaternion Euler(float x, float y, float z) => From(N.Quaternion.CreateFromYawPitchRoll(y * Mathf.Deg2Rad, x * Mathf.Deg2Rad, z * Mathf.Deg2Rad));
 
-        private static Quaternion Axis(float x, float y, float z, float degrees)
-        {
-            float half = degrees * Mathf.Deg2Rad / 2, sin = MathF.Sin(half);
-            return new Quaternion(x * sin, y * sin, z * sin, MathF.Cos(half));
-        }
+        public static Quaternion operator *(Quaternion a, Quaternion b) => From(a.Numerics * b.Numerics);
+        public static Vector3 operator *(Quaternion rotation, Vector3 point) => Vector3.From(N.Vector3.Transform(point.Numerics, rotation.Numerics));
 
-        public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
-            a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
-            a.w * b.y - a.x * b.z + a.y * b.w + a.z * b.x,
-            a.w * b.z + a.x * b.y - a.y * b.x + a.z * b.w,
-            a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
-
-        public static Vector3 operator *(Quaternion rotation, Vector3 point)
-        {
-            Matrix4x4 m = Matrix4x4.TRS(Vector3.zero, rotation, Vector3.one);
-            return new Vector3(m.m00 * point.x + m.m01 * point.y + m.m02 * point.z,
-                m.m10 * point.x + m.m11 * point.y + m.m12 * point.z,
-                m.m20 * point.x + m.m21 * point.y + m.m22 * point.z);
-        }
+        internal N.Quaternion Numerics => new N.Quaternion(x, y, z, w);
+        private static Quaternion From(N.Quaternion q) => new Quaternion(q.X, q.Y, q.Z, q.W);
     }
 
     public struct Matrix4x4
     {
-        public float m00, m01, m02, m03, m10, m11, m12, m13, m20, m21, m22, m23, m30, m31, m32, m33;
+        internal N.Matrix4x4 Value;
 
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4
         {
-            float x = q.x, y = q.y, z = q.z, w = q.w;
-            return new Matrix4x4
-            {
-                m00 = (1 - 2 * (y * y + z * z)) * s.x, m01 = 2 * (x * y - z * w) * s.y, m02 = 2 * (x * z + y * w) * s.z, m03 = pos.x,
-                m10 = 2 * (x * y + z * w) * s.x, m11 = (1 - 2 * (x * x + z * z)) * s.y, m12 = 2 * (y * z - x * w) * s.z, m13 = pos.y,
-                m20 = 2 * (x * z - y * w) * s.x, m21 = 2 * (y * z + x * w) * s.y, m22 = (1 - 2 * (x * x + y * y)) * s.z, m23 = pos.z,
-                m33 = 1
-            };
-        }
+            Value = N.Matrix4x4.CreateScale(s.Numerics) * N.Matrix4x4.CreateFromQuaternion(q.Numerics) * N.Matrix4x4.CreateTranslation(pos.Numerics)
+        };
     }
 
     public record struct Color(float r, float g, float b, float a);
@@ -245,20 +225,19 @@ namespace UnityEngine
     {
         private static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
         public static float GetAxis(string axisName) => Axes.GetValueOrDefault(axisName);
-        public static float GetAxisRaw(string axisName) => Axes.GetValueOrDefault(axisName);
+        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static void SetAxis(string axisName, float value) => Axes[axisName] = value;
     }
 
     public static class Time
     {
-        public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; }
+        public static float time, deltaTime;
     }
 
     public static class Random
     {
         private static readonly System.Random Generator = new System.Random();
-        public static float Range(float minInclusive, float maxInclusive) => minInclusive + (float)Generator.NextDouble() * (maxInclusive - minInclusive);
+        public static float Range(float min, float max) => min + (float)Generator.NextDouble() * (max - min);
     }
 
     public static class Debug
@@ -304,14 +283,14 @@ namespace UnityEngine
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
     }
 
-    public class Animator : Behaviour
+    public class Animator : Component
     {
         private readonly Dictionary<string, bool> _bools = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => _bools[name] = value;
         public bool GetBool(string name) => _bools.GetValueOrDefault(name);
     }
 
-    public class AudioSource : Behaviour
+    public class AudioSource : Component
     {
         public readonly List<(AudioClip Clip, float Volume, float Pitch)> Played = new List<(AudioClip, float, float)>();
         public float volume = 1, pitch = 1;

@@ -3,11 +3,10 @@ using UnityEngine;
 
 namespace General.GameData
 {
-    [CreateAssetMenu(fileName = "Constants", menuName = "Constants/New Constants")]
     public class Constants : ScriptableObject
     {
         [SerializeField] private List<EffectInfo> _effects;
-        [SerializeField] private int _layerRaycastFirstTeam; // Маска слоёв
+        [SerializeField] private int _layerRaycastFirstTeam;
         [SerializeField] private int _layerRaycastSecondTeam;
 
         public List<EffectInfo> Effects => _effects;

@@ -6,7 +6,7 @@ namespace General.Manager
 {
     public class TimerManager : MonoBehaviour
     {
-        private const float TickTime = 0.1f; // Эффекты считают урон на 0.1 секунды
+        private const float TickTime = 0.1f;
 
         private readonly List<ITimer> _timers = new List<ITimer>();
         private float _elapsed;
