@@ -88,7 +88,9 @@ gizmoDrawer.transform.position = new Vector3(2, 0, 3);
 gizmoDrawer.gameObject.SendMessage("OnDrawGizmosSelected");
 
 MatchMapInfos maps = ScriptableObject.CreateInstance<MatchMapInfos>();
-Engine.Set(maps, "_matchMaps", new List<MatchMapInfo> { new MatchMapInfo(), new MatchMapInfo() });
+Engine.Set(maps, "_matchMaps", new List<MatchMapInfo> { new MatchMapInfo() });
+MatchTypeInfos types = ScriptableObject.CreateInstance<MatchTypeInfos>();
+Engine.Set(types, "_matchTypes", new List<MatchTypeInfo> { new MatchTypeInfo() });
 InterfaceConfigInfo interfaceConfig = ScriptableObject.CreateInstance<InterfaceConfigInfo>();
 Engine.Set(interfaceConfig, "_crosshairFirst", new Sprite { name = "dot" });
 
@@ -111,4 +113,4 @@ Console.WriteLine($"7 nickname: {nickname.Nickname.Value}");
 Console.WriteLine($"8 addressables: {InterfaceManager.Instance.gameObject.name} made {interfaces.Count - 1} time(s)");
 Console.WriteLine($"9 weapon view: {string.Join(", ", collectors.Select(c => c.GetComponent<Image>().sprite.name))}");
 Console.WriteLine($"10 gizmo: {Gizmos.Draws.Count} meshes drawn, wireframe {Gizmos.Draws[0].Wire}, alpha {Gizmos.Draws[0].Color.a}");
-Console.WriteLine($"11 assets: {maps.Types.Count} maps, crosshair {interfaceConfig.CrosshairFirst.name}, effect {burningData.NameEn}");
+Console.WriteLine($"11 assets: {maps.Types.Count} map, {types.Types.Count} type, crosshair {interfaceConfig.CrosshairFirst.name}, effect {burningData.NameEn}");

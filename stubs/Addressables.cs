@@ -67,7 +67,7 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         public bool IsDone => _operation.IsDone;
         public T Result => _operation.Result;
 
-        // A callback added after completion is called on the next frame, as Unity does.
+        // As in Unity, a callback added late runs on the next frame.
         public event Action<AsyncOperationHandle<T>> Completed
         {
             add

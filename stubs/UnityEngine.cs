@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine (with UI and SceneManagement): the members the scripts call, and Engine, the host's hooks
-// that play Unity's player loop and scene loader. Nothing is rendered or simulated.
+// Stand-in for the Unity engine (with UI and SceneManagement); Engine holds the host's hooks. Nothing is rendered.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -163,9 +162,9 @@ namespace UnityEngine
     {
         internal readonly List<Transform> Children = new List<Transform>();
 
-        public Vector3 position { get; set; }
-        public Quaternion rotation { get; set; } = Quaternion.identity;
-        public Vector3 lossyScale { get; set; } = Vector3.one;
+        public Vector3 position;
+        public Quaternion rotation = Quaternion.identity;
+        public Vector3 lossyScale = Vector3.one;
 
         public void SetParent(Transform parent) => parent.Children.Add(this);
     }
