@@ -71,7 +71,7 @@ namespace UnityEngine
             return clone;
         }
 
-        // Nothing is unloaded by the stand-in's scene loads, so every object is already kept.
+        // The stand-in's scene loads unload nothing.
         public static void DontDestroyOnLoad(Object target) { }
 
         public static void Destroy(Object obj)
@@ -121,6 +121,7 @@ namespace UnityEngine
             Components.Add(component);
             if (component is MonoBehaviour behaviour)
             {
+                behaviour.Started = false;
                 Engine.Behaviours.Add(behaviour);
                 Engine.Message(behaviour, "Awake");
                 Engine.Message(behaviour, "OnEnable");
