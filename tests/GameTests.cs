@@ -200,12 +200,14 @@ public class GameTests
     }
 
     [Fact]
-    public void LoaderLogsErrorForInvalidClientScene()
+    public void LoaderLogsErrorForInvalidReferences()
     {
         StringWriter errors = new StringWriter();
         Console.SetError(errors);
         AddresablesLoading loader = Loader("", "");
         Run(0.1f);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Client");
+        Run(30.1f);
         UnityEngine.Object.Destroy(loader);
 
         Assert.Contains("AssetReference", errors.ToString());

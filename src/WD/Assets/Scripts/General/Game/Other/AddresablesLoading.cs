@@ -96,7 +96,7 @@ public class AddresablesLoading : MonoBehaviour
             MstTimer.WaitUntil(() => _interface.IsLoaded,
             go =>
             {
-               if(!_interface.IsInstance)
+               if(go && !_interface.IsInstance)
                {
                     // Создание экземпляра загруженного префаба
                     Instantiate(_interfaceHandle.Result);

@@ -22,7 +22,7 @@ public class Effect : ITimer
 
     public int Value { get; private set; }
 
-    public EffectData Data { get; private set; }
+    public EffectData Data => GeneralFunc.Instance.Const.Effects.Find(x => x.EffectType == _type)?.EffectData;
 
     public float DurationCurrent { get; private set; }
 
@@ -32,8 +32,6 @@ public class Effect : ITimer
 
     public Effect(int value, float duration)
     {
-        Data = GeneralFunc.Instance.Const.Effects.Find(x => x.EffectType == _type)?.EffectData;
-
         Value = value;
         Duration = duration;
 
@@ -44,8 +42,6 @@ public class Effect : ITimer
 
     public Effect(int value, float duration, NetworkObject enemyWhoInvoke)
     {
-        Data = GeneralFunc.Instance.Const.Effects.Find(x => x.EffectType == _type)?.EffectData;
-
         Value = value;
         Duration = duration;
 
