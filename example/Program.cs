@@ -103,14 +103,14 @@ for (int frame = 0; frame < 100; frame++)
     if (frame == 50) loader.LoadClientScene();
 }
 
-Console.WriteLine($"1 camera: at {camera.transform.position}");
-Console.WriteLine($"2 sounds: {audio.Played.Count} played at volumes {string.Join(", ", audio.Played.Select(p => $"{p.Volume:F2}").Distinct())}");
-Console.WriteLine($"3 platform: at {platform.Mover.Rigidbody.position}");
-Console.WriteLine($"4 burning: enemy health {enemy.Health}");
-Console.WriteLine($"5 trigger: {enters} enter, {exits} exit");
-Console.WriteLine($"6 door: open {openWhileIn} while in, {doorAnimator.GetBool("isOpen")} after");
-Console.WriteLine($"7 nickname: {nickname.Nickname.Value}");
-Console.WriteLine($"8 addressables: {InterfaceManager.Instance.gameObject.name} made {interfaces.Count - 1} time(s)");
-Console.WriteLine($"9 weapon view: {string.Join(", ", collectors.Select(c => c.GetComponent<Image>().sprite.name))}");
-Console.WriteLine($"10 gizmo: {Gizmos.Draws.Count} meshes drawn, wireframe {Gizmos.Draws[0].Wire}, alpha {Gizmos.Draws[0].Color.a}");
-Console.WriteLine($"11 assets: {maps.Types.Count} map, {types.Types.Count} type, crosshair {interfaceConfig.CrosshairFirst.name}, effect {burningData.NameEn}");
+Console.WriteLine($"camera: at {camera.transform.position}");
+Console.WriteLine($"sounds: {audio.Played.Count} played at volumes {string.Join(", ", audio.Played.Select(p => $"{p.Volume:F2}").Distinct())}");
+Console.WriteLine($"platform: at {platform.Mover.Rigidbody.position}");
+Console.WriteLine($"burning: enemy health {enemy.Health}");
+Console.WriteLine($"trigger: {enters} enter, {exits} exit");
+Console.WriteLine($"door: open {openWhileIn} while in, {doorAnimator.GetBool("isOpen")} after");
+Console.WriteLine($"nickname: {nickname.Nickname.Value}");
+Console.WriteLine($"addressables: {InterfaceManager.Instance.gameObject.name} made {interfaces.Count - 1} time(s)");
+Console.WriteLine($"weapon view: {string.Join(", ", collectors.Select(c => c.GetComponent<Image>().sprite.name))}");
+Console.WriteLine($"gizmo: {Gizmos.Draws.Count} meshes drawn, wireframe {Gizmos.Draws[0].Wire}, alpha {Gizmos.Draws[0].Color.a}");
+Console.WriteLine($"assets: {maps.Types.Count} map, {types.Types.Count} type, crosshair {interfaceConfig.CrosshairFirst.name}, effect {burningData.NameEn}");
