@@ -24,7 +24,7 @@ public abstract class EffectDamagable : Effect
         float secondDealing = 0.1f;
 
         // Урона наносится секунду, узнаем сколько наносится за 0.1 секунду
-        float damagePerTick = (float)Value / (Duration / secondDealing);
+        float damagePerTick = Value / (Duration / secondDealing);
         _accumulatedDamage += damagePerTick;
 
         int integerDamage = (int)_accumulatedDamage; // Округляем наносимый урон 
